@@ -278,6 +278,7 @@ namespace ColorHuntMag
 			// Form1
 			// 
 			this.BackColor = System.Drawing.Color.Black;
+			this.ClientSize = new System.Drawing.Size(240, 268);
 			this.Controls.Add(this.LabelNextBubble);
 			this.Controls.Add(this.labelDebug);
 			this.Controls.Add(this.labelScore);
@@ -301,6 +302,13 @@ namespace ColorHuntMag
 
 		public Form1()
 		{
+			InitializeComponent();
+
+			this.r				= new Random();
+			this.sprites		= new SpriteCollection();
+			this.nextBubbles	= new int[5];
+			this.oPen			= new Pen(Color.White);
+			this.oBrush			= new SolidBrush(Color.White);
 		}
 
 
@@ -501,6 +509,11 @@ namespace ColorHuntMag
 				// overlay sits on the current playground.
 				this.gxOff = Graphics.FromImage(this.bmpBackground);
 				this.updateAllBG();		// effacer la matrice du backbuffer
+				// On the splash the splash image is drawn again, so no earlier table shows through.
+				if (this.splash)
+				{
+					this.gxOff.DrawImage(this.splashList.Images[this.splashScreen], 10, 10);
+				}
 				this.gxRealScreen   = this.CreateGraphics();
 				Rectangle copyRectangle;
 
@@ -1087,7 +1100,7 @@ namespace ColorHuntMag
 			DataSet myDataSet = new DataSet("scoresDataSet");
 
 			// find the file in the directory where the currently executed assembly is precent
-			string s = Assembly.GetExecutingAssembly().GetName().CodeBase;
+			string s = Assembly.GetExecutingAssembly().Location;
 			DataTable myTable;
 			string myFile = System.IO.Path.GetDirectoryName(s) + System.IO.Path.DirectorySeparatorChar + "scores.xml";
  
@@ -1155,7 +1168,7 @@ namespace ColorHuntMag
 				myDataSet = new DataSet("scoresDataSet");
 
 				// définir le fichier à enregistrer
-				string s = Assembly.GetExecutingAssembly().GetName().CodeBase;
+				string s = Assembly.GetExecutingAssembly().Location;
 				string myFile = System.IO.Path.GetDirectoryName(s) + System.IO.Path.DirectorySeparatorChar + "scores.xml";
 
 				myDataSet.Tables.Add("Easy");
@@ -1265,11 +1278,8 @@ namespace ColorHuntMag
 			this.isHiscoreTableActive = false;
 			this.timer1.Enabled = true;
 
-			// On the splash there is no board to redraw.
-			if(!this.splash)
-			{
-				this.updateAllBG();
-			}
+			// The board, or on the splash the splash image, is drawn again without the table.
+			this.paintBackground();
 		}
 
 		#region Difficulte
