@@ -32,6 +32,10 @@ namespace ColorHuntMag
 			{
 				this.splashRound();
 			}
+			else if (!this.gameOver)
+			{
+				this.playRound();
+			}
 		}
 
 		private void splashRound()
@@ -71,6 +75,97 @@ namespace ColorHuntMag
 			this.showFrame(0, 0);
 		}
 
+		private void playRound()
+		{
+			this.updateTimers();
+
+			// new bubbles: one on each threshold, and one the round after a move that popped nothing
+			this.nextBubbleCounter += this.ticksDiff;
+			if (this.nextBubbleCounter > this.nextBubbleThreshold)
+			{
+				this.nextBubbleCounter = 0;
+				if (!this.throwBubble())
+				{
+					return;
+				}
+			}
+			if (this.needBubbleIfNoScore)
+			{
+				this.needBubbleIfNoScore = false;
+				if (!this.throwBubble())
+				{
+					return;
+				}
+			}
+
+			// the moving bubble follows its path, one point a round
+			if (this.bubbleInMove)
+			{
+				if (this.pathList_idx == 0)
+				{
+					// it leaves its tile
+					this.land.grid[this.depart_x, this.depart_y]	= 0;
+					this.land.timers[this.depart_x, this.depart_y]	= 0;
+					this.updateBG(this.depart_x, this.depart_y);
+				}
+
+				if (this.pathList_idx == this.searchPath.pathCoords.Count)
+				{
+					// after the last point it takes its place
+					this.bubbleInMove = false;
+					this.land.grid[this.destination_x, this.destination_y]	= this.select_color;
+					this.land.timers[this.destination_x, this.destination_y]	= this.select_timer;
+					this.updateBG(this.destination_x, this.destination_y);
+					this.needBubbleIfNoScore = !this.popBubbles();
+				}
+				else
+				{
+					this.pathList_idx++;
+				}
+			}
+
+			this.labelScore.Text		= this.score.ToString();
+			this.LabelNextBubble.Text	= ((this.nextBubbleThreshold - this.nextBubbleCounter) / 1000 + 1).ToString() + " s";
+
+			// frame
+			this.beginFrame();
+
+			if (this.bubbleInMove)
+			{
+				Path.Coord c = (Path.Coord)this.searchPath.pathCoords[this.pathList_idx - 1];
+				this.drawBubble(this.gxOff, 10 + c.x, 10 + c.y, this.select_color, -1);
+
+				if (this.showPath)
+				{
+					foreach (Path.Coord p in this.searchPath.pathCoords)
+					{
+						this.gxOff.DrawRectangle(this.oPen, 10 + p.x + 11, 10 + p.y + 11, 2, 2);
+					}
+				}
+			}
+			// the selected bubble blinks in a frame
+			else if (this.select_x >= 0 && this.select_y >= 0 && this.land.grid[this.select_x, this.select_y] > 0)
+			{
+				this.select_effect_frame++;
+				if (this.select_effect_frame % 20 < 10)
+				{
+					this.gxOff.DrawRectangle(this.oPen, 10 + this.select_x * 25, 10 + this.select_y * 25, 24, 24);
+				}
+			}
+
+			// after a blast the screen shakes for a moment
+			int shift_x = 0;
+			int shift_y = 0;
+			if (this.quake)
+			{
+				shift_x		= this.r.Next(7) - 3;
+				shift_y		= this.r.Next(7) - 3;
+				this.quake	= this.r.Next(15) != 0;
+			}
+
+			this.showFrame(shift_x, shift_y);
+		}
+
 		/// <summary>
 		/// the backbuffer starts each frame as the background layer, whose pixels outside the
 		/// board and splash image are transparent
@@ -93,6 +188,148 @@ namespace ColorHuntMag
 			this.gxRealScreen = this.CreateGraphics();
 			this.gxRealScreen.DrawImage(this.bmpOffscreen, shift_x, shift_y);
 			this.gxRealScreen.Dispose();
+		}
+		#endregion
+
+		#region Bulles
+		/// <summary>
+		/// bombs and bonuses count down: a bomb explodes, a bonus becomes a plain bubble
+		/// </summary>
+		private void updateTimers()
+		{
+			for (int i = 0; i < this.land.width; i++)
+			{
+				for (int j = 0; j < this.land.height; j++)
+				{
+					int bubble = this.land.grid[i, j];
+
+					if (this.isBubbleBomb(bubble) != 0 || this.isBubbleBONUS(bubble))
+					{
+						this.land.timers[i, j] -= this.ticksDiff;
+
+						if (this.land.timers[i, j] > 0)
+						{
+							// last seconds of a bomb
+							if (bubble == BUBBLE_BOMB && this.land.timers[i, j] < 3000)
+							{
+								this.land.grid[i, j] = BUBBLE_BOMB_STRESSED;
+								this.updateBG(i, j);
+							}
+						}
+						else if (this.isBubbleBONUS(bubble))
+						{
+							this.land.grid[i, j]	= this.getBubbleColor(bubble);
+							this.land.timers[i, j]	= 0;
+							this.updateBG(i, j);
+						}
+						else
+						{
+							this.explode(i, j);
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// a bomb empties its tile and the eight around, and the screen shakes
+		/// </summary>
+		private void explode(int x, int y)
+		{
+			for (int i = Math.Max(0, x - 1); i <= Math.Min(this.land.width - 1, x + 1); i++)
+			{
+				for (int j = Math.Max(0, y - 1); j <= Math.Min(this.land.height - 1, y + 1); j++)
+				{
+					this.land.grid[i, j]	= 0;
+					this.land.timers[i, j]	= 0;
+					this.updateBG(i, j);
+				}
+			}
+
+			Path.Coord c;
+			c.x = x;
+			c.y = y;
+			this.sparks(c);
+			this.quake = true;
+		}
+
+		/// <summary>
+		/// counts in okBubbles the bubbles smiling on a tile of their color; a color that has
+		/// bubblesNeeded of them pops them all. Returns true if some popped.
+		/// </summary>
+		private bool popBubbles()
+		{
+			bool popped = false;
+
+			this.okBubbles = new int[6];
+			for (int i = 0; i < this.land.width; i++)
+			{
+				for (int j = 0; j < this.land.height; j++)
+				{
+					int color = this.getBubbleColor(this.land.grid[i, j]);
+					if (color > 0 && this.land.tiles[i, j] == color - 1)
+					{
+						this.okBubbles[color]++;
+					}
+				}
+			}
+
+			for (int i = 0; i < this.land.width; i++)
+			{
+				for (int j = 0; j < this.land.height; j++)
+				{
+					int bubble	= this.land.grid[i, j];
+					int color	= this.getBubbleColor(bubble);
+					if (color > 0 && this.land.tiles[i, j] == color - 1 && this.okBubbles[color] >= this.bubblesNeeded)
+					{
+						this.score += this.getBubbleScore(bubble);
+						if (this.isBubbleBONUS(bubble))
+						{
+							this.sprites.Add(new Sprite(10 + i * 25, 10 + j * 25, 0, -1, 25, 25, this.imageList1.Images[IMG_20], ref this.ia[IMG_20], 20));
+						}
+						else
+						{
+							this.sprites.Add(new Sprite(10 + i * 25 + 8, 10 + j * 25 + 8, 0, -1, 9, 9, this.imageList2.Images[IMG_1], ref this.ia9x9[IMG_1], 20));
+						}
+
+						this.land.grid[i, j]	= 0;
+						this.land.timers[i, j]	= 0;
+						this.updateBG(i, j);
+						popped = true;
+					}
+				}
+			}
+
+			return popped;
+		}
+
+		/// <summary>
+		/// throws the front bubble of the preview queue on a free tile; when none is free, the
+		/// game is over and false is returned
+		/// </summary>
+		private bool throwBubble()
+		{
+			int bubble = this.nextNewBubble();
+
+			// the tile the moving bubble heads for is kept from the throw
+			if (this.bubbleInMove)
+			{
+				this.land.grid[this.destination_x, this.destination_y] = -1;
+			}
+			bool thrown = this.newBubble(this.isBubbleDemon(bubble), this.isBubbleBONUS(bubble), this.isBubbleBomb(bubble) != 0, 1);
+			if (this.bubbleInMove)
+			{
+				this.land.grid[this.destination_x, this.destination_y] = 0;
+			}
+
+			if (!thrown)
+			{
+				this.modeGameOver();
+				return false;
+			}
+
+			this.popBubbles();
+			return true;
 		}
 		#endregion
 	}

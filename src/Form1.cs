@@ -91,7 +91,7 @@ namespace ColorHuntMag
 		private int[]		nextBubbles;								// display in preview next bubbles that'll be thrown somewhere in playground
 		private Landscape	land;										// the board/playground
 		private Path		searchPath;									// A* currently used object
-		private Pen			oPen;										// not in use at this moment
+		private Pen			oPen;										// selection mark and debug path points
 		private Brush		oBrush;										// not in use at this moment
 		private Graphics	gxOff;										// a shorcut to backbuffer
 		private Graphics	gxRealScreen;								// a shortcut for front screen, used only at the end to display entire backbuffer content
@@ -656,9 +656,16 @@ namespace ColorHuntMag
 			else if (this.CHANCES_BONUS > 0 && this.r.Next(this.CHANCES_BONUS) == 0)
 			{
 				// bonus
-				this.nextBubbles[4] = BUBBLE_BONUS - 1 + this.nextBubbles[4]; 
+				this.nextBubbles[4] = BUBBLE_BONUS + this.nextBubbles[4]; 
 			}
 
+			this.drawNextBubbles();
+
+			return nextBubble;
+		}
+
+		private void drawNextBubbles()
+		{
 			// redraw bubbles queue
 			this.gxBackground = Graphics.FromImage(this.bmpBackground);
 			for (int i = 0; i < 5; i++)
@@ -666,8 +673,6 @@ namespace ColorHuntMag
 				this.drawBubble(this.gxBackground, 10+i*13, 240, this.nextBubbles[i], -1);
 			}
 			this.gxBackground.Dispose();
-
-			return nextBubble;
 		}
 	
 		private void gameStart()
@@ -721,6 +726,7 @@ namespace ColorHuntMag
 			{
 				this.nextBubbles[i] = this.r.Next(5)+1;
 			}
+			this.drawNextBubbles();
 			this.score			= 0;
 			this.pause			= false;
 			this.pauseItem.Enabled = true;
@@ -796,7 +802,7 @@ namespace ColorHuntMag
 					}
 					else if (forceBonus || (this.CHANCES_BONUS > 0 && this.r.Next(this.CHANCES_BONUS) == 0))	{
 						// changes in being a bonus
-						bubbleType = BUBBLE_BONUS - 1 + bubbleType; 
+						bubbleType = BUBBLE_BONUS + bubbleType; 
 						this.land.timers[c.x, c.y] = 10000;
 					}
 
@@ -805,15 +811,23 @@ namespace ColorHuntMag
 					updateBG(c.x, c.y); 
 					canNewBubble = true;
 					// do spop on bubble "insertion" in playground
-					sprites.Add(new Sprite(10+ c.x * 25 - 4, 10 + c.y * 25 - 4, -1, -1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], IMG_SMILE, 8));
-					sprites.Add(new Sprite(10+ c.x * 25 + 21, 10 + c.y * 25 - 4, 1, -1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], IMG_BONUS, 8));
-					sprites.Add(new Sprite(10+ c.x * 25 - 4, 10 + c.y * 25 + 21, -1, 1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], IMG_SMILE, 8));
-					sprites.Add(new Sprite(10+ c.x * 25 + 21, 10 + c.y * 25 + 21, 1, 1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], IMG_BONUS, 8));
+					this.sparks(c);
 				}
 			}
 
 			// True if at least one bubble was placed, false when the board had no free tile.
 			return canNewBubble;
+		}
+
+		/// <summary>
+		/// four sparks fly from the corners of a tile
+		/// </summary>
+		private void sparks(Path.Coord c)
+		{
+			sprites.Add(new Sprite(10+ c.x * 25 - 4, 10 + c.y * 25 - 4, -1, -1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], IMG_SMILE, 8));
+			sprites.Add(new Sprite(10+ c.x * 25 + 21, 10 + c.y * 25 - 4, 1, -1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], IMG_BONUS, 8));
+			sprites.Add(new Sprite(10+ c.x * 25 - 4, 10 + c.y * 25 + 21, -1, 1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], IMG_SMILE, 8));
+			sprites.Add(new Sprite(10+ c.x * 25 + 21, 10 + c.y * 25 + 21, 1, 1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], IMG_BONUS, 8));
 		}
 		#endregion
 

@@ -66,10 +66,12 @@ namespace ColorHuntMag
 		{
 			for(int i=0; i<size; i++) 
 			{
-				// Only active sprites are disposed; the slots keep their references.
+				// Active sprites are disposed and their slots emptied, so DrawAll draws none of
+				// them; inactive ones are disposed when Add replaces them.
 				if (list[i]!=null && list[i].isActive) 
 				{
 					list[i].Dispose();
+					list[i] = null;
 				}
 			}
 		}
