@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -32,7 +33,11 @@ namespace ColorHuntMag
 			{
 				this.splashRound();
 			}
-			else if (!this.gameOver)
+			else if (this.gameOver)
+			{
+				this.gameOverRound();
+			}
+			else
 			{
 				this.playRound();
 			}
@@ -70,6 +75,22 @@ namespace ColorHuntMag
 					this.dy[i]	= -this.dy[i];
 				}
 				this.gxOff.DrawImage(this.imageList75x75.Images[0], new Rectangle(10 + this.x[i], 10 + this.y[i], 75, 75), 0, 0, 75, 75, GraphicsUnit.Pixel, this.ia75x75[0]);
+			}
+
+			this.showFrame(0, 0);
+		}
+
+		private void gameOverRound()
+		{
+			this.frameCounter++;
+
+			this.beginFrame();
+
+			// blinks under the score table
+			if (this.frameCounter % 50 < 25)
+			{
+				string message = "Touch Screen to Restart";
+				this.gxOff.DrawString(message, this.Font, this.oBrush, 120 - this.gxOff.MeasureString(message, this.Font).Width / 2, 226);
 			}
 
 			this.showFrame(0, 0);
@@ -324,12 +345,60 @@ namespace ColorHuntMag
 
 			if (!thrown)
 			{
-				this.modeGameOver();
+				this.endGame();
 				return false;
 			}
 
 			this.popBubbles();
 			return true;
+		}
+		#endregion
+
+		#region Fin de partie
+		/// <summary>
+		/// game over; a score that ranks among the ten best of its level is entered with newHiscoreForm
+		/// </summary>
+		private void endGame()
+		{
+			this.modeGameOver();
+
+			ArrayList hiscores = null;
+			switch (this.difficultyLevel)
+			{
+				case 1:
+					hiscores = this.hiscores_easy;
+					break;
+				case 2:
+					hiscores = this.hiscores_normal;
+					break;
+				default:
+					hiscores = this.hiscores_hard;
+					break;
+			}
+
+			// the new score goes before the first lower one
+			int place = 0;
+			while (place < hiscores.Count && ((Hiscore)hiscores[place]).score >= this.score)
+			{
+				place++;
+			}
+
+			if (place < 10)
+			{
+				this.latestHiscoreIndex = place;
+				this.latestHiscoreLevel = this.difficultyLevel;
+
+				newHiscoreForm form = new newHiscoreForm(this, this.score, place);
+				form.ShowDialog();
+				form.Dispose();
+
+				// only the ten best stay
+				if (hiscores.Count > 10)
+				{
+					hiscores.RemoveRange(10, hiscores.Count - 10);
+				}
+				this.paintBackground();
+			}
 		}
 		#endregion
 	}

@@ -92,7 +92,7 @@ namespace ColorHuntMag
 		private Landscape	land;										// the board/playground
 		private Path		searchPath;									// A* currently used object
 		private Pen			oPen;										// selection mark and debug path points
-		private Brush		oBrush;										// not in use at this moment
+		private Brush		oBrush;										// game over message
 		private Graphics	gxOff;										// a shorcut to backbuffer
 		private Graphics	gxRealScreen;								// a shortcut for front screen, used only at the end to display entire backbuffer content
 		private Rectangle	copyRectangle;								// rectangle positionning of current displayed image
