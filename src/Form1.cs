@@ -719,6 +719,11 @@ namespace ColorHuntMag
 			// init level
 			this.land			= new Landscape(this.playground_width, this.playground_height, playground_size);
 			this.bubbleInMove	= false;
+			// nothing of the former game carries over: its selection and its next throw
+			this.select_x		= -1;
+			this.select_y		= -1;
+			this.nextBubbleCounter	= 0;
+			this.needBubbleIfNoScore	= false;
 			this.updateAllBG();
 
 			// init queue

@@ -157,5 +157,27 @@ namespace ColorMag.Tests
 				Assert.False(game.Get<bool>("splash"));
 			}
 		}
+
+		[Fact]
+		public void ANewGameKeepsNeitherTheSelectionNorTheThrowsOfTheFormerOne()
+		{
+			using (Game game = new Game())
+			{
+				Landscape land = game.Start(1, 0);
+				land.grid[0, 0] = 2;
+				land.grid[1, 1] = 3;
+				game.Round(9000);
+				Move(game, 1, 1, 5, 5);
+				game.Call("tap", 22, 22);
+
+				land = game.Start(3, 0);
+				land.grid[0, 0] = 2;
+				game.Call("tap", 22 + 5 * 25, 22 + 5 * 25);
+				game.Round();
+
+				Assert.False(game.Get<bool>("bubbleInMove"));
+				Assert.Equal(1, Bubbles(land));
+			}
+		}
 	}
 }
