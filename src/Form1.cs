@@ -101,25 +101,25 @@ namespace ColorHuntMag
 		private ImageAttributes[] ia75x75;								// image attributes for big bubbles
 		private ImageAttributes[] iaTitles;								// image attributes for menu images (like hi scores, game over, pause)
 		private Bitmap		bmpBackground;								// background layer 
-		private System.Windows.Forms.MenuItem menuItem4;
+		private System.Windows.Forms.MenuItem optionsMenu;
 		private System.Windows.Forms.ImageList imageList2;
 		private Graphics	gxBackground;								// shortcut to background layer
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label labelScore;
 		private System.Windows.Forms.ImageList imageList3;
-		private System.Windows.Forms.MenuItem menuItem2;
+		private System.Windows.Forms.MenuItem gameMenu;
 		private System.Windows.Forms.MenuItem newGameItem;
 		private System.Windows.Forms.MenuItem quitItem;
-		private System.Windows.Forms.MenuItem menuItem1;
+		private System.Windows.Forms.MenuItem hiScoresItem;
 		private System.Windows.Forms.MenuItem resumeItem;
-		private System.Windows.Forms.MenuItem menuItem3;
+		private System.Windows.Forms.MenuItem levelMenu;
 		private System.Windows.Forms.MenuItem niveau1;
 		private System.Windows.Forms.MenuItem niveau2;
 		private System.Windows.Forms.MenuItem niveau3;
 		private System.Windows.Forms.ImageList imageList75x75;
 		private System.Windows.Forms.MenuItem pauseItem;
 		private System.Windows.Forms.MenuItem aboutItem;
-		private System.Windows.Forms.MenuItem menuItem5;
+		private System.Windows.Forms.MenuItem separatorItem;
 		private System.Windows.Forms.Label labelDebug;
 		private System.Windows.Forms.Label LabelNextBubble;
 		private System.Windows.Forms.ImageList splashList;
@@ -139,17 +139,17 @@ namespace ColorHuntMag
 		private void InitializeComponent() {
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(Form1));
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
-			this.menuItem2 = new System.Windows.Forms.MenuItem();
+			this.gameMenu = new System.Windows.Forms.MenuItem();
 			this.newGameItem = new System.Windows.Forms.MenuItem();
 			this.resumeItem = new System.Windows.Forms.MenuItem();
-			this.menuItem1 = new System.Windows.Forms.MenuItem();
+			this.hiScoresItem = new System.Windows.Forms.MenuItem();
 			this.quitItem = new System.Windows.Forms.MenuItem();
-			this.menuItem4 = new System.Windows.Forms.MenuItem();
-			this.menuItem3 = new System.Windows.Forms.MenuItem();
+			this.optionsMenu = new System.Windows.Forms.MenuItem();
+			this.levelMenu = new System.Windows.Forms.MenuItem();
 			this.niveau1 = new System.Windows.Forms.MenuItem();
 			this.niveau2 = new System.Windows.Forms.MenuItem();
 			this.niveau3 = new System.Windows.Forms.MenuItem();
-			this.menuItem5 = new System.Windows.Forms.MenuItem();
+			this.separatorItem = new System.Windows.Forms.MenuItem();
 			this.aboutItem = new System.Windows.Forms.MenuItem();
 			this.pauseItem = new System.Windows.Forms.MenuItem();
 			this.label1 = new System.Windows.Forms.Label();
@@ -165,52 +165,52 @@ namespace ColorHuntMag
 			// 
 			// mainMenu1
 			// 
-			this.mainMenu1.MenuItems.Add(this.menuItem2);
-			this.mainMenu1.MenuItems.Add(this.menuItem4);
+			this.mainMenu1.MenuItems.Add(this.gameMenu);
+			this.mainMenu1.MenuItems.Add(this.optionsMenu);
 			this.mainMenu1.MenuItems.Add(this.pauseItem);
 			// 
-			// menuItem2
+			// gameMenu
 			// 
-			this.menuItem2.MenuItems.Add(this.newGameItem);
-			this.menuItem2.MenuItems.Add(this.resumeItem);
-			this.menuItem2.MenuItems.Add(this.menuItem1);
-			this.menuItem2.MenuItems.Add(this.quitItem);
-			this.menuItem2.Text = "Jeu";
+			this.gameMenu.MenuItems.Add(this.newGameItem);
+			this.gameMenu.MenuItems.Add(this.resumeItem);
+			this.gameMenu.MenuItems.Add(this.hiScoresItem);
+			this.gameMenu.MenuItems.Add(this.quitItem);
+			this.gameMenu.Text = "Jeu";
 			// 
 			// newGameItem
 			// 
 			this.newGameItem.Text = "Nouveau";
-			this.newGameItem.Click += new System.EventHandler(this.menuItem3_Click);
+			this.newGameItem.Click += new System.EventHandler(this.newGameItem_Click);
 			// 
 			// resumeItem
 			// 
 			this.resumeItem.Enabled = false;
 			this.resumeItem.Text = "Reprendre";
-			this.resumeItem.Click += new System.EventHandler(this.menuItem3_Click_1);
+			this.resumeItem.Click += new System.EventHandler(this.resumeItem_Click);
 			// 
-			// menuItem1
+			// hiScoresItem
 			// 
-			this.menuItem1.Text = "Hi Scores";
-			this.menuItem1.Click += new System.EventHandler(this.menuItem1_Click_1);
+			this.hiScoresItem.Text = "Hi Scores";
+			this.hiScoresItem.Click += new System.EventHandler(this.hiScoresItem_Click);
 			// 
 			// quitItem
 			// 
 			this.quitItem.Text = "Quitter";
 			this.quitItem.Click += new System.EventHandler(this.quitItem_Click);
 			// 
-			// menuItem4
+			// optionsMenu
 			// 
-			this.menuItem4.MenuItems.Add(this.menuItem3);
-			this.menuItem4.MenuItems.Add(this.menuItem5);
-			this.menuItem4.MenuItems.Add(this.aboutItem);
-			this.menuItem4.Text = "Options";
+			this.optionsMenu.MenuItems.Add(this.levelMenu);
+			this.optionsMenu.MenuItems.Add(this.separatorItem);
+			this.optionsMenu.MenuItems.Add(this.aboutItem);
+			this.optionsMenu.Text = "Options";
 			// 
-			// menuItem3
+			// levelMenu
 			// 
-			this.menuItem3.MenuItems.Add(this.niveau1);
-			this.menuItem3.MenuItems.Add(this.niveau2);
-			this.menuItem3.MenuItems.Add(this.niveau3);
-			this.menuItem3.Text = "Niveau";
+			this.levelMenu.MenuItems.Add(this.niveau1);
+			this.levelMenu.MenuItems.Add(this.niveau2);
+			this.levelMenu.MenuItems.Add(this.niveau3);
+			this.levelMenu.Text = "Niveau";
 			// 
 			// niveau1
 			// 
@@ -228,9 +228,9 @@ namespace ColorHuntMag
 			this.niveau3.Text = "Difficile";
 			this.niveau3.Click += new System.EventHandler(this.niveau3_Click);
 			// 
-			// menuItem5
+			// separatorItem
 			// 
-			this.menuItem5.Text = "-";
+			this.separatorItem.Text = "-";
 			// 
 			// aboutItem
 			// 
@@ -472,7 +472,7 @@ namespace ColorHuntMag
 		}
 
 		#region debug
-		private void menuItem5_Click(object sender, System.EventArgs e)
+		private void debugResolve_Click(object sender, System.EventArgs e)
 		{
 			// Path from (0,0) to (8,8), opposite corners of the 9x9 board, created once and
 			// reused; resolve runs the whole search, while nextStep advances it by one step.
@@ -484,7 +484,7 @@ namespace ColorHuntMag
 			this.searchPath.resolve();
 		}
 		
-		private void menuItem2_Click_1(object sender, System.EventArgs e)
+		private void debugNextStep_Click(object sender, System.EventArgs e)
 		{
 			if (this.searchPath == null)
 			{
@@ -1021,8 +1021,8 @@ namespace ColorHuntMag
 				if (this.pause)
 				{
 					this.pause = false;
-					this.menuItem2.Enabled = true;
-					this.menuItem4.Enabled = true;
+					this.gameMenu.Enabled = true;
+					this.optionsMenu.Enabled = true;
 					this.pauseItem.Enabled = true;
 					paintBackground();
 					// Restarts the round clock so the time spent paused is not measured as one
@@ -1277,12 +1277,12 @@ namespace ColorHuntMag
 			this.Close();
 		}
 
-		private void menuItem3_Click(object sender, System.EventArgs e)
+		private void newGameItem_Click(object sender, System.EventArgs e)
 		{
 			this.gameStart();
 		}
 
-		private void menuItem1_Click_1(object sender, System.EventArgs e)
+		private void hiScoresItem_Click(object sender, System.EventArgs e)
 		{
 			this.isHiscoreTableActive = true;
 			this.paintBackground();
@@ -1291,7 +1291,7 @@ namespace ColorHuntMag
 			this.resumeItem.Enabled = true;
 		}
 
-		private void menuItem3_Click_1(object sender, System.EventArgs e)
+		private void resumeItem_Click(object sender, System.EventArgs e)
 		{
 			this.resumeItem.Enabled = false;
 			this.isHiscoreTableActive = false;
@@ -1407,8 +1407,8 @@ namespace ColorHuntMag
             // that ends the pause enables them again.
             this.pauseItem.Enabled = false;
 
-            this.menuItem2.Enabled = false;
-            this.menuItem4.Enabled = false;
+            this.gameMenu.Enabled = false;
+            this.optionsMenu.Enabled = false;
             this.pause = true;
             paintBackground();
         }

@@ -63,7 +63,7 @@ namespace ColorMag.Tests
 		public Landscape Start(int level, int tile)
 		{
 			this.Call("niveau" + level + "_Click", null, EventArgs.Empty);
-			this.Call("menuItem3_Click", null, EventArgs.Empty);
+			this.Call("newGameItem_Click", null, EventArgs.Empty);
 			Landscape land = new Landscape(9, 9, 0);
 			for (int i = 0; i < 9; i++)
 			{

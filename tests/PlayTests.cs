@@ -151,7 +151,7 @@ namespace ColorMag.Tests
 			{
 				game.Call("Form1_MouseMove", null, new MouseEventArgs(MouseButtons.None, 0, 100, 100, 0));
 
-				game.Call("menuItem3_Click", null, EventArgs.Empty);
+				game.Call("newGameItem_Click", null, EventArgs.Empty);
 				game.Round();
 
 				Assert.False(game.Get<bool>("splash"));
