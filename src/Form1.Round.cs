@@ -146,7 +146,7 @@ namespace ColorHuntMag
 			}
 
 			this.labelScore.Text		= this.score.ToString();
-			this.LabelNextBubble.Text	= ((this.nextBubbleThreshold - this.nextBubbleCounter) / 1000 + 1).ToString() + " s";
+			this.labelNextBubble.Text	= ((this.nextBubbleThreshold - this.nextBubbleCounter) / 1000 + 1).ToString() + " s";
 
 			// frame
 			this.beginFrame();
@@ -224,7 +224,7 @@ namespace ColorHuntMag
 				{
 					int bubble = this.land.grid[i, j];
 
-					if (this.isBubbleBomb(bubble) != 0 || this.isBubbleBONUS(bubble))
+					if (this.isBubbleBomb(bubble) != 0 || this.isBubbleBonus(bubble))
 					{
 						this.land.timers[i, j] -= this.ticksDiff;
 
@@ -237,7 +237,7 @@ namespace ColorHuntMag
 								this.updateBG(i, j);
 							}
 						}
-						else if (this.isBubbleBONUS(bubble))
+						else if (this.isBubbleBonus(bubble))
 						{
 							this.land.grid[i, j]	= this.getBubbleColor(bubble);
 							this.land.timers[i, j]	= 0;
@@ -304,7 +304,7 @@ namespace ColorHuntMag
 					if (color > 0 && this.land.tiles[i, j] == color - 1 && this.okBubbles[color] >= this.bubblesNeeded)
 					{
 						this.score += this.getBubbleScore(bubble);
-						if (this.isBubbleBONUS(bubble))
+						if (this.isBubbleBonus(bubble))
 						{
 							this.sprites.Add(new Sprite(10 + i * 25, 10 + j * 25, 0, -1, 25, 25, this.imageList1.Images[IMG_20], ref this.ia[IMG_20], 20));
 						}
@@ -337,7 +337,7 @@ namespace ColorHuntMag
 			{
 				this.land.grid[this.destination_x, this.destination_y] = -1;
 			}
-			bool thrown = this.newBubble(this.isBubbleDemon(bubble), this.isBubbleBONUS(bubble), this.isBubbleBomb(bubble) != 0, 1);
+			bool thrown = this.newBubble(this.isBubbleDemon(bubble), this.isBubbleBonus(bubble), this.isBubbleBomb(bubble) != 0, 1);
 			if (this.bubbleInMove)
 			{
 				this.land.grid[this.destination_x, this.destination_y] = 0;

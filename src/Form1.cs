@@ -121,7 +121,7 @@ namespace ColorHuntMag
 		private System.Windows.Forms.MenuItem aboutItem;
 		private System.Windows.Forms.MenuItem separatorItem;
 		private System.Windows.Forms.Label labelDebug;
-		private System.Windows.Forms.Label LabelNextBubble;
+		private System.Windows.Forms.Label labelNextBubble;
 		private System.Windows.Forms.ImageList splashList;
 		#region Debug
 		private bool showCooperatorList		= false;
@@ -161,7 +161,7 @@ namespace ColorHuntMag
 			this.imageList75x75 = new System.Windows.Forms.ImageList();
 			this.splashList = new System.Windows.Forms.ImageList();
 			this.labelDebug = new System.Windows.Forms.Label();
-			this.LabelNextBubble = new System.Windows.Forms.Label();
+			this.labelNextBubble = new System.Windows.Forms.Label();
 			// 
 			// mainMenu1
 			// 
@@ -269,17 +269,17 @@ namespace ColorHuntMag
 			this.labelDebug.Location = new System.Drawing.Point(128, 248);
 			this.labelDebug.Size = new System.Drawing.Size(56, 16);
 			// 
-			// LabelNextBubble
+			// labelNextBubble
 			// 
-			this.LabelNextBubble.ForeColor = System.Drawing.Color.White;
-			this.LabelNextBubble.Location = new System.Drawing.Point(192, 247);
-			this.LabelNextBubble.Size = new System.Drawing.Size(40, 16);
+			this.labelNextBubble.ForeColor = System.Drawing.Color.White;
+			this.labelNextBubble.Location = new System.Drawing.Point(192, 247);
+			this.labelNextBubble.Size = new System.Drawing.Size(40, 16);
 			// 
 			// Form1
 			// 
 			this.BackColor = System.Drawing.Color.Black;
 			this.ClientSize = new System.Drawing.Size(240, 268);
-			this.Controls.Add(this.LabelNextBubble);
+			this.Controls.Add(this.labelNextBubble);
 			this.Controls.Add(this.labelDebug);
 			this.Controls.Add(this.labelScore);
 			this.Controls.Add(this.label1);
@@ -933,7 +933,7 @@ namespace ColorHuntMag
 		/// </summary>
 		private int getBubbleScore(int bubble)
 		{
-			if (this.isBubbleBONUS(bubble))
+			if (this.isBubbleBonus(bubble))
 			{
 				return 20;
 			}
@@ -966,7 +966,7 @@ namespace ColorHuntMag
 			return r;
 		}
 
-		private bool isBubbleBONUS(int bubble)
+		private bool isBubbleBonus(int bubble)
 		{
 			if (bubble > BUBBLE_BONUS && bubble <= BUBBLE_BONUS + 6)
 			{

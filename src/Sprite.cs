@@ -45,7 +45,7 @@ namespace ColorHuntMag
 		}
 
 		public Sprite(int pos_x, int pos_y, int dir_x, int dir_y, int w, int h, 
-			Image img, ref ImageAttributes img_ia, int life, int BlinkingAt) 
+			Image img, ref ImageAttributes img_ia, int life, int blinking_at) 
 		{
 			x = pos_x;
 			y = pos_y;
@@ -56,7 +56,7 @@ namespace ColorHuntMag
 			image = img;
 			ia = img_ia;
 			lifetime = life;
-			blinkingAt = BlinkingAt;
+			blinkingAt = blinking_at;
 			isActive = true;
 		}
 
