@@ -829,10 +829,10 @@ namespace ColorHuntMag
 		/// </summary>
 		private void sparks(Path.Coord c)
 		{
-			sprites.Add(new Sprite(10+ c.x * 25 - 4, 10 + c.y * 25 - 4, -1, -1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], IMG_SMILE, 8));
-			sprites.Add(new Sprite(10+ c.x * 25 + 21, 10 + c.y * 25 - 4, 1, -1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], IMG_BONUS, 8));
-			sprites.Add(new Sprite(10+ c.x * 25 - 4, 10 + c.y * 25 + 21, -1, 1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], IMG_SMILE, 8));
-			sprites.Add(new Sprite(10+ c.x * 25 + 21, 10 + c.y * 25 + 21, 1, 1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], IMG_BONUS, 8));
+			sprites.Add(new Sprite(10+ c.x * 25 - 4, 10 + c.y * 25 - 4, -1, -1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], 14, 8));
+			sprites.Add(new Sprite(10+ c.x * 25 + 21, 10 + c.y * 25 - 4, 1, -1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], 15, 8));
+			sprites.Add(new Sprite(10+ c.x * 25 - 4, 10 + c.y * 25 + 21, -1, 1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], 14, 8));
+			sprites.Add(new Sprite(10+ c.x * 25 + 21, 10 + c.y * 25 + 21, 1, 1, 9, 9, this.imageList2.Images[2], ref this.ia9x9[2], 15, 8));
 		}
 		#endregion
 
@@ -1068,7 +1068,7 @@ namespace ColorHuntMag
 								this.bubbleInMove = false;
 								// No path: a sprite rises from above the selected bubble as
 								// feedback, and the bubble stays where it is.
-								this.sprites.Add(new Sprite(10+ this.select_x * 25 + 10, 10 + this.select_y * 25 - 4, 0, -1, 9, 9, this.imageList2.Images[4], ref this.ia9x9[4], 10));
+								this.sprites.Add(new Sprite(10+ this.select_x * 25 + 10, 10 + this.select_y * 25 - 4, 0, -1, 9, 9, this.imageList2.Images[IMG_EXCLAMATION], ref this.ia9x9[IMG_EXCLAMATION], 10));
 							}
 							else
 							{
@@ -1376,7 +1376,7 @@ namespace ColorHuntMag
 
             // Each pointer move leaves a 9-pixel sprite centred on the touch point, hence the -4
             // offsets.
-            this.sprites.Add(new Sprite(e.X - 4, e.Y - 4, 0, 0, 9, 9, imageList2.Images[5], ref this.ia9x9[5], 2));
+            this.sprites.Add(new Sprite(e.X - 4, e.Y - 4, 0, 0, 9, 9, imageList2.Images[IMG_CLICK_CIRCLE], ref this.ia9x9[IMG_CLICK_CIRCLE], 2));
         }
 
         private void Form1_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
