@@ -1032,8 +1032,8 @@ namespace ColorHuntMag
 				}
 
 				// identifie qd on clique sur la case
-				int tile_x = Convert.ToInt32(Math.Floor((double)((x - 10) / 25)));
-				int tile_y = Convert.ToInt32(Math.Floor((double)((y - 10) / 25)));
+				int tile_x = (x - 10) / 25;
+				int tile_y = (y - 10) / 25;
 
 				if (this.land.grid[tile_x, tile_y] == 0)
 				{
@@ -1262,7 +1262,7 @@ namespace ColorHuntMag
 			{
 				// Errors are reported in a message box and not rethrown, so closing the form
 				// carries on.
-				MessageBox.Show("Désolé : une erreur est apparue\nErreur: " + err.Message.ToString(), "Color Mag", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+				MessageBox.Show("Désolé : une erreur est apparue\nErreur: " + err.Message, "Color Mag", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 			}
 			finally
 			{

@@ -297,8 +297,7 @@ namespace ColorHuntMag
 				// Moving the treated node to the back keeps untreated nodes at the front for
 				// nextStep.
 				treated = true;
-				int i = way.steps.IndexOf(this);
-				if (i >= 0)
+				if (way.steps.IndexOf(this) >= 0)
 				{
 					way.steps.Remove(this);
 					way.steps.Add(this);
