@@ -297,7 +297,7 @@ namespace ColorHuntMag
 				// Moving the treated node to the back keeps untreated nodes at the front for
 				// nextStep.
 				treated = true;
-				if (way.steps.IndexOf(this) >= 0)
+				if (way.steps.Contains(this))
 				{
 					way.steps.Remove(this);
 					way.steps.Add(this);
